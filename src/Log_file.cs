@@ -48,7 +48,7 @@ using System.Reflection;
 
                 if (System.IO.Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "RunTime"))
                 {
-                    str_value = str_value.Replace("System\\Logs\\", "RunTime\\Logs\\");                
+                    str_value = str_value.Replace("System\\Logs\\".Replace('\\', Path.DirectorySeparatorChar), "RunTime\\Logs\\".Replace('\\', Path.DirectorySeparatorChar));                
                 }        
                 byte[] my_assemblyData = Encoding.UTF8.GetBytes(str_value);
             
@@ -79,7 +79,7 @@ using System.Reflection;
             string find_value = @"\\";
             string str_value = str_temp.Replace(find_value, "" + Path.DirectorySeparatorChar);
 
-            str_value = str_value.Replace("System\\Logs\\", FolderName + "\\");
+            str_value = str_value.Replace("System\\Logs\\".Replace('\\', Path.DirectorySeparatorChar), FolderName + Path.DirectorySeparatorChar);
 
 
             byte[] my_assemblyData = Encoding.UTF8.GetBytes(str_value);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading;
+using log4net;
 using Xunit;
 
 namespace Cylatra.Tests
@@ -69,6 +70,40 @@ namespace Cylatra.Tests
 
             Assert.Contains("FATAL System.Object - No-UI Exception:(IsTerminating:True)" + NL + "System.InvalidOperationException: worker broken", text);
             Assert.Equal("", Logged(() => Log.CurrentDomain_NonUI_UnhandledException(null, new UnhandledExceptionEventArgs("not an exception", false))));
+        }
+
+        [Fact]
+        public void Init_WritesUnderRunTimeWhenThatFolderExists()
+        {
+            string runTime = Path.Combine(Base, "RunTime");
+            Directory.CreateDirectory(runTime);
+            try
+            {
+                string text = Logged(() =>
+                {
+                    Log.Init();
+                    Log.Write("run time", Log.MessageType.Info);
+                }, Path.Combine(runTime, "Logs", Name + ".log.txt"));
+
+                Assert.Contains("INFO  - run time" + NL, text);
+            }
+            finally
+            {
+                LogManager.Shutdown();
+                Directory.Delete(runTime, true);
+            }
+        }
+
+        [Fact]
+        public void Init_WithFolderAndName_WritesThere()
+        {
+            string text = Logged(() =>
+            {
+                Log.Init("FolderLogs", "app.txt");
+                Log.Write("chosen folder", Log.MessageType.Info);
+            }, Path.Combine(Base, "FolderLogs", "app.txt"));
+
+            Assert.Contains("INFO  - chosen folder" + NL, text);
         }
     }
 }
