@@ -32,27 +32,27 @@ using System.Reflection;
                 stream.Read(assemblyData, 0, Convert.ToInt32(stream.Length));
                 stream.Close();
 
-                string str_temp = Encoding.UTF8.GetString(assemblyData);
-                string aa = AppDomain.CurrentDomain.FriendlyName;
+                string config = Encoding.UTF8.GetString(assemblyData);
+                string programName = AppDomain.CurrentDomain.FriendlyName;
 
-                aa = aa.Replace(".vshost.exe", "");
-                aa = aa.Replace(".exe", "");
+                programName = programName.Replace(".vshost.exe", "");
+                programName = programName.Replace(".exe", "");
 
-                string newLogPath = aa + ".log.txt";
-                string str_value_temp1 = str_temp.Replace("log.txt", newLogPath);
-                str_temp = str_value_temp1;
+                string logFileName = programName + ".log.txt";
+                string str_value_temp1 = config.Replace("log.txt", logFileName);
+                config = str_value_temp1;
 
                 
                 string find_value = @"\\";
-                string str_value = str_temp.Replace(find_value, "" + Path.DirectorySeparatorChar);
+                string localConfig = config.Replace(find_value, "" + Path.DirectorySeparatorChar);
 
                 if (System.IO.Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "RunTime"))
                 {
-                    str_value = str_value.Replace("System\\Logs\\".Replace('\\', Path.DirectorySeparatorChar), "RunTime\\Logs\\".Replace('\\', Path.DirectorySeparatorChar));                
+                    localConfig = localConfig.Replace("System\\Logs\\".Replace('\\', Path.DirectorySeparatorChar), "RunTime\\Logs\\".Replace('\\', Path.DirectorySeparatorChar));                
                 }        
-                byte[] my_assemblyData = Encoding.UTF8.GetBytes(str_value);
+                byte[] configData = Encoding.UTF8.GetBytes(localConfig);
             
-                MemoryStream ms_stream = new MemoryStream(my_assemblyData);
+                MemoryStream ms_stream = new MemoryStream(configData);
                log4net.Config.XmlConfigurator.Configure(ms_stream);
                 ms_stream.Close();
             
@@ -69,22 +69,22 @@ using System.Reflection;
             stream.Read(assemblyData, 0, Convert.ToInt32(stream.Length));
             stream.Close();
 
-            string str_temp = Encoding.UTF8.GetString(assemblyData);
+            string config = Encoding.UTF8.GetString(assemblyData);
 
-            string newLogPath = LogName;
-            string str_value_temp1 = str_temp.Replace("log.txt", newLogPath);
-            str_temp = str_value_temp1;
+            string logFileName = LogName;
+            string str_value_temp1 = config.Replace("log.txt", logFileName);
+            config = str_value_temp1;
 
 
             string find_value = @"\\";
-            string str_value = str_temp.Replace(find_value, "" + Path.DirectorySeparatorChar);
+            string localConfig = config.Replace(find_value, "" + Path.DirectorySeparatorChar);
 
-            str_value = str_value.Replace("System\\Logs\\".Replace('\\', Path.DirectorySeparatorChar), FolderName + Path.DirectorySeparatorChar);
+            localConfig = localConfig.Replace("System\\Logs\\".Replace('\\', Path.DirectorySeparatorChar), FolderName + Path.DirectorySeparatorChar);
 
 
-            byte[] my_assemblyData = Encoding.UTF8.GetBytes(str_value);
+            byte[] configData = Encoding.UTF8.GetBytes(localConfig);
 
-            MemoryStream ms_stream = new MemoryStream(my_assemblyData);
+            MemoryStream ms_stream = new MemoryStream(configData);
             log4net.Config.XmlConfigurator.Configure(ms_stream);
             ms_stream.Close();
 
