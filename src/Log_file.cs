@@ -39,12 +39,10 @@ using System.Reflection;
                 programName = programName.Replace(".exe", "");
 
                 string logFileName = programName + ".log.txt";
-                string str_value_temp1 = config.Replace("log.txt", logFileName);
-                config = str_value_temp1;
+                config = config.Replace("log.txt", logFileName);
 
                 
-                string find_value = @"\\";
-                string localConfig = config.Replace(find_value, "" + Path.DirectorySeparatorChar);
+                string localConfig = config.Replace(@"\\", "" + Path.DirectorySeparatorChar);
 
                 if (System.IO.Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "RunTime"))
                 {
@@ -71,13 +69,10 @@ using System.Reflection;
 
             string config = Encoding.UTF8.GetString(assemblyData);
 
-            string logFileName = LogName;
-            string str_value_temp1 = config.Replace("log.txt", logFileName);
-            config = str_value_temp1;
+            config = config.Replace("log.txt", LogName);
 
 
-            string find_value = @"\\";
-            string localConfig = config.Replace(find_value, "" + Path.DirectorySeparatorChar);
+            string localConfig = config.Replace(@"\\", "" + Path.DirectorySeparatorChar);
 
             localConfig = localConfig.Replace("System\\Logs\\".Replace('\\', Path.DirectorySeparatorChar), FolderName + Path.DirectorySeparatorChar);
 
